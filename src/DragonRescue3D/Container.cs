@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace DragonRescue3D
+{
+	/// <summary>
+	/// ExecuteInEditMode runs Start in the editor too, locking this object against inspector edits.
+	/// </summary>
+	[ExecuteInEditMode]
+	public class Container : MonoBehaviour 
+	{
+		void Start()
+		{		
+			gameObject.hideFlags |= HideFlags.NotEditable;
+		}
+	}
+}
