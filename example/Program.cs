@@ -38,9 +38,11 @@ public static class Level
 		GameObject pop = Engine.Prefab("Pop");
 		pop.tag = "Pop";
 		GameObject blockScore = Engine.Prefab("BlockScore");
+		blockScore.AddComponent<ScoreAddition>()._points = 10;
 		GameObject saved = Engine.Prefab("Saved");
 		saved.AddComponent<DragonSavedEffect>();
 		GameObject dragonScore = Engine.Prefab("DragonScore");
+		dragonScore.AddComponent<ScoreAddition>()._points = 100;
 
 		for (int row = 0; row < rows.Length; row++)
 		{
@@ -90,18 +92,21 @@ public static class Program
 		Level.Run(1);
 		int blocks = Object.FindObjectsOfType(typeof(DestructibleBlock)).Length;
 		GameObject.Find("0,1").SendMessage("OnMouseDown");
-		Console.WriteLine("Tapped the R block at 0,1: {0} of {1} blocks cleared", blocks - Object.FindObjectsOfType(typeof(DestructibleBlock)).Length, blocks);
+		Level.Run(1);
+		Console.WriteLine("Tapped the R block at 0,1: {0} of {1} blocks cleared; score {2}", blocks - Object.FindObjectsOfType(typeof(DestructibleBlock)).Length, blocks, Score());
 
 		Dragon dragon = Object.FindObjectOfType(typeof(Dragon)) as Dragon;
-		Level.Run(1);
 		dragon.transform.position = new Vector3(0, 1, 0);
 		Console.WriteLine("The dragon falls to the floor; stranded: {0}", dragon.IsStranded);
 		dragon.gameObject.SendMessage("OnCollisionEnter", new Collision(GameObject.Find("Floor")));
 		Level.Run(5);
-		Console.WriteLine("Dragons left: {0}", Object.FindObjectsOfType(typeof(Dragon)).Length);
-
-		Console.WriteLine("Score: {0}", (Object.FindObjectOfType(typeof(ScoreBoard)) as ScoreBoard).GetComponent<TextMesh>().text);
+		Console.WriteLine("Dragons left: {0}; score {1}", Object.FindObjectsOfType(typeof(Dragon)).Length, Score());
 		Console.WriteLine((Object.FindObjectOfType(typeof(EndLvlMsg)) as EndLvlMsg).GetComponent<TextMesh>().text);
 		Console.WriteLine("Level 2 unlocked: {0}", GameData.Instance.isUnlock(2));
+	}
+
+	static string Score()
+	{
+		return (Object.FindObjectOfType(typeof(ScoreBoard)) as ScoreBoard).GetComponent<TextMesh>().text;
 	}
 }

@@ -136,7 +136,7 @@ public class GameTests
 		Level.Run(0.1f);
 		Assert.Equal(new[] { "2,2", "0,1" }, System.Array.ConvertAll(Object.FindObjectsOfType(typeof(DestructibleBlock)), b => ((Component)b).gameObject.name));
 		Assert.Single(GameObject.FindGameObjectsWithTag("Pop"));
-		Assert.NotNull(GameObject.Find("BlockScore(Clone)"));
+		Assert.Equal(1, Count(typeof(ScoreAddition)));
 	}
 
 	[Fact]
@@ -151,7 +151,7 @@ public class GameTests
 		Assert.Null(GameObject.Find("0,1"));
 		Assert.NotNull(GameObject.Find("1,1"));
 		Assert.Single(GameObject.FindGameObjectsWithTag("Pop"));
-		Assert.Null(GameObject.Find("BlockScore(Clone)"));
+		Assert.Equal(0, Count(typeof(ScoreAddition)));
 	}
 
 	[Fact]
@@ -169,7 +169,23 @@ public class GameTests
 		Level.Run(0.1f);
 		Assert.True(dragon == null);
 		Assert.Equal(1, Count(typeof(DragonSavedEffect)));
-		Assert.NotNull(GameObject.Find("DragonScore(Clone)"));
+		Assert.Equal(1, Count(typeof(ScoreAddition)));
+	}
+
+	[Fact]
+	public void ScorePopupsAddToTheStoredTotalThatCarriesIntoTheNextLevel()
+	{
+		PlayerPrefs.SetInt("DragonRescue3D.Score", 5);
+		Level.Build(1, "D.", "RR");
+		Level.Run(0.1f);
+		Tap("0,1");
+		Tap("0,2", "OnCollisionEnter", new Collision(GameObject.Find("Floor")));
+		Level.Run(2);
+		Assert.Equal(115, PlayerPrefs.GetInt("DragonRescue3D.Score"));
+		Assert.Equal("115", Text(typeof(ScoreBoard)));
+		Level.Build(2, "R");
+		Level.Run(0.1f);
+		Assert.Equal("115", Text(typeof(ScoreBoard)));
 	}
 
 	[Fact]
