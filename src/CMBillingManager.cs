@@ -15,6 +15,8 @@ public class CmBillingManager : MonoBehaviour
 
     private bool bMusicEnabled;
 
+    AndroidJavaClass klass = new AndroidJavaClass("com.syrizo.util.CmBillingUnity");
+
     public bool BMusicEnabled
     {
         get
@@ -37,15 +39,24 @@ public class CmBillingManager : MonoBehaviour
 
     public void Billing(string index)
     {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject curActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+
+        curActivity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
+        {
+            // The service answers "index|code" to OnBillingResult on this object.
+            klass.CallStatic("billing", curActivity, index);
+        }));
     }
 
     public bool BillingForever(string index)
     {
-        return true;
+        return klass.CallStatic<bool>("billingForever", index);
     }
 
     public void MoreGame()
     {
+        Mv360Android.Instance.ShowMoreGames();
     }
 
     public void ShowInterstitial()
@@ -61,6 +72,11 @@ public class CmBillingManager : MonoBehaviour
     private void OnBillingResult(string result)
     {
         Debug.Log("BillingResult=" + result);
+        string[] answer = result.Split('|');
+        if (payCallback != null)
+        {
+            payCallback(answer[0], int.Parse(answer[1]));
+        }
     }
 
     public bool MusicSwitch()

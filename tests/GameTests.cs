@@ -100,6 +100,27 @@ public class GameTests
 	}
 
 	[Fact]
+	public void MoreButtonOpensTheMoreGamesPage()
+	{
+		new GameObject("More").AddComponent<MoreBtn>().gameObject.SendMessage("OnMouseDown");
+		Assert.Equal(new[] { Mv360 + "viewMoreGames(activity)" }, AndroidJavaObject.Calls);
+	}
+
+	[Fact]
+	public void PurchaseAnswersUnpaidUntilTheTestMarksTheItemPaid()
+	{
+		CmBillingManager manager = CmBillingManager.Instance;
+		string answer = null;
+		manager.payCallback = (index, code) => answer = index + "|" + code;
+		manager.Billing(CmBillingConstant.Price1Rmb20);
+		manager.payCallback = null;
+		Assert.Equal("001|" + CmBillingService.Failed, answer);
+		Assert.False(manager.BillingForever(CmBillingConstant.Price2Rmb15));
+		CmBillingService.MarkPaid(CmBillingConstant.Price2Rmb15);
+		Assert.True(manager.BillingForever(CmBillingConstant.Price2Rmb15));
+	}
+
+	[Fact]
 	public void ExitGameQuits()
 	{
 		CmBillingManager.Instance.ExitGame();

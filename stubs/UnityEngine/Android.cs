@@ -1,6 +1,6 @@
 // Stand-in for Unity's Android bridge. UnityPlayer's currentActivity runs what is handed to runOnUiThread
 // at once. A static call on a Java helper is the ad service stand-in: it prints the class, method and
-// arguments and keeps them in Calls.
+// arguments and keeps them in Calls; com.syrizo.util.CmBillingUnity goes on to the billing stand-in.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -41,7 +41,7 @@ namespace UnityEngine
 			string call = className + "." + methodName + "(" + string.Join(", ", args) + ")";
 			Debug.Log(call);
 			Calls.Add(call);
-			return default(T);
+			return className == "com.syrizo.util.CmBillingUnity" ? (T)CmBillingService.Answer(methodName, args) : default(T);
 		}
 
 		public override string ToString()
