@@ -210,17 +210,18 @@ public class GameTests
 	}
 
 	[Fact]
-	public void LevelSucceedsFourSecondsAfterTheLastDragonIsSaved()
+	public void LevelSucceedsFourSecondsAfterTheLastClearOnceTheDragonsAreSaved()
 	{
 		int next = GameData.Instance.unlockNow + 1;
-		GamePlayManager manager = Level.Build(next - 1, "D.", "RR");
+		GamePlayManager manager = Level.Build(next - 1, "D....", "RRBBG");
 		Level.Run(0.1f);
-		Tap("0,2", "OnCollisionEnter", new Collision(GameObject.Find("Floor")));
-		manager.UpdateStatus();
+		Tap("2,1");
 		Level.Run(3.5f);
-		manager.UpdateStatus();
-		Assert.Equal(0, Count(typeof(EndLvlMsg)));
+		Tap("0,1");
 		Level.Run(1);
+		Tap("0,2", "OnCollisionEnter", new Collision(GameObject.Find("Floor")));
+		Assert.Equal(0, Count(typeof(EndLvlMsg)));
+		Level.Run(3);
 		EndLvlMsg msg = (EndLvlMsg)Object.FindObjectOfType(typeof(EndLvlMsg));
 		Assert.Equal("关卡完成!\n 所有幼龙被拯救!", Text(typeof(EndLvlMsg)));
 		Assert.True(msg.audio.isPlaying);

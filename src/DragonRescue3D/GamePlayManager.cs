@@ -51,10 +51,11 @@ namespace DragonRescue3D
 		/// </summary>
 		public void UpdateStatus()
 		{
-            // Ignored while a check is pending or the level has ended, so rapid taps start only
-            // one check.
-            if (gameObject.activeInHierarchy && !_finishedLevel && !_updatingStatus)
+            // Ignored once the level has ended; a pending check starts again, so it counts from the
+            // last change and rapid taps still run only one check.
+            if (gameObject.activeInHierarchy && !_finishedLevel)
             {			
+                if (_updatingStatus) StopCoroutine("UpdateStatusCR");
 			    StartCoroutine("UpdateStatusCR");
             }
 		}

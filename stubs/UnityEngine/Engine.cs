@@ -81,6 +81,14 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// Drops the owner's routines made by the named iterator method.
+		/// </summary>
+		internal static void Stop(MonoBehaviour owner, string methodName)
+		{
+			routines.RemoveAll(r => r.Item1 == owner && r.Item2.GetType().Name.StartsWith("<" + methodName + ">"));
+		}
+
 		internal static object Invoke(object target, string methodName, object value)
 		{
 			MethodInfo method = target.GetType().GetMethod(methodName, Members);

@@ -214,6 +214,11 @@ namespace UnityEngine
 		{
 			Engine.Resume(this, routine);
 		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Engine.Stop(this, methodName);
+		}
 	}
 
 	public class Transform : Component
