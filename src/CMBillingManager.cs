@@ -88,7 +88,7 @@ public class CmBillingManager : MonoBehaviour
 
     private void InitializeApp()
     {
-        Mv360Android.Instance.ShowAdvertisement((int)((float)Screen.height * TopPercent), DebugMode);
+        Mv360Android.Instance.ShowAdvertisement((int)(Screen.height * TopPercent), DebugMode);
     }
 
 
